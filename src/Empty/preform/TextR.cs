@@ -1,0 +1,7 @@
+using Godot;
+
+namespace Empty.preform;
+
+public partial class TextR : Node2D
+{
+}
