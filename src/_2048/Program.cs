@@ -27,12 +27,20 @@ namespace _2048
             int windowHeight = top * 2 + (gap + Shapes._5x5grideHeight) * veticalNumGride - gap + bottomLineHeight;
             Gride[,] gridearr = new Gride[horizontalNumGride, veticalNumGride];
             moveList = new List<Gride>();
-            Console.WindowWidth = windowWidth;
-            Console.WindowHeight = windowHeight;
-            // Buffer equals window so MoveBufferArea coordinates match what is on screen and
-            // nothing scrolls.
-            Console.BufferWidth = windowWidth;
-            Console.BufferHeight = windowHeight;
+            try
+            {
+                Console.WindowWidth = windowWidth;
+                Console.WindowHeight = windowHeight;
+                // Buffer equals window so MoveBufferArea coordinates match what is on screen and
+                // nothing scrolls.
+                Console.BufferWidth = windowWidth;
+                Console.BufferHeight = windowHeight;
+            }
+            catch (NotSupportedException)
+            {
+                // Only Windows lets a program size its console; elsewhere the terminal keeps its
+                // size and must be at least windowWidth by windowHeight.
+            }
             while (true)
             {
                 Sprite mainsprite = new Sprite(0, 0, windowWidth, windowHeight, ConsoleColor.DarkYellow, ConsoleColor.DarkYellow);
@@ -67,8 +75,8 @@ namespace _2048
                         // Walks backwards so RemoveAt does not skip the next entry.
                         for (int i = moveList.Count - 1; i >= 0; i--)
                         {
-                            // MoveBufferArea fills vacated cells with the current background, so
-                            // it must be the board grey.
+                            // setPosition blanks vacated cells in the current background, so it
+                            // must be the board grey.
                             Console.BackgroundColor = ConsoleColor.Gray;
                             int posX = left + moveList[i].m_targetX * (Shapes._5x5grideWidth + gap * 2);
                             int posY = top + moveList[i].m_targetY * (Shapes._5x5grideHeight + gap);

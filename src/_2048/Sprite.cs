@@ -152,13 +152,20 @@ namespace _2048
             return false;
         }
         /// <summary>
-        /// The vacated cells are filled by MoveBufferArea with the current console background,
-        /// which is why callers set it to the board grey first.
+        /// The vacated cells are blanked in the current console background, which is why callers
+        /// set it to the board grey first; the sprite is then drawn anew at its new place, since
+        /// MoveBufferArea is not supported outside Windows.
         /// </summary>
         public void setPosition(int x,int y) {
-            Console.MoveBufferArea(m_posX, m_posY, m_width, m_height, x, y);
+            string blank = new string(' ', m_width);
+            for (int i = 0; i < m_height; i++)
+            {
+                Console.SetCursorPosition(m_posX, m_posY + i);
+                Console.Write(blank);
+            }
             m_posX = x;
             m_posY = y;
+            draw();
         }
     }
 }
