@@ -5,7 +5,6 @@ using Empty.preform.build;
 using Empty.preform.deBuff;
 using Empty.preform.global_node.game_data;
 using Empty.preform.global_node.gold_show_node;
-using Empty.preform.global_node.level_select_node;
 using Empty.preform.hit_text;
 using Godot;
 
@@ -92,7 +91,7 @@ public partial class BaseEnemy : Area2D
         return CurrentSpeed < 0 ? 0f : CurrentSpeed;
     }
 
-    public virtual bool Hit((float, DamageType) value)
+    public virtual bool Hit((float value, DamageType damageType) value)
     {
         // Returns true only on the killing hit, so a kill is reported once.
         if (!Alive) return false;

@@ -1,6 +1,5 @@
 using Empty.preform.global_node.game_data;
 using Empty.preform.global_node.weapon_node;
-using Empty.preform.global_node.weapon_node.box;
 using Empty.preform.grid.coin;
 using Empty.preform.player_skill.skills;
 using Empty.preform.ui.pause;

@@ -632,7 +632,7 @@ public abstract partial class BaseWeapon : Panel
     public virtual void RemoveWeapon()
     {
         // Only Default weapons announce their removal to GlobalWeaponNode.
-        if (WeaponType == WeaponType.Default)
+        if (WeaponType == WeaponType.Attack)
         {
             GlobalWeaponNode.EmissionWeaponUpdate(this, WeaponUpdateTag.Remove);
         }

@@ -1,5 +1,4 @@
 using Empty.preform.audio_play;
-using Empty.preform.audio_play.audio;
 using Empty.preform.enemy;
 using Godot;
 

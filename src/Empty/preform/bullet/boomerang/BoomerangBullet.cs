@@ -1,5 +1,4 @@
 using Empty.preform.audio_play;
-using Empty.preform.audio_play.audio;
 using Empty.preform.enemy;
 using Empty.preform.weapon;
 using Godot;
@@ -14,6 +13,8 @@ public partial class BoomerangBullet : BaseBullet
     protected override float AliveTime { set; get; } = 2;
     protected override float Speed { set; get; } = 150;
     protected override string HitAudio { set; get; } = "res://assets/audio/bullet/boomerang_hit.wav";
+
+    protected override string GetResPath() => "res://preform/bullet/boomerang/BoomerangBullet.tscn";
     
     /// <summary>
     /// 回旋结束信号

@@ -11,6 +11,8 @@ public partial class FireExplosion : BaseBullet
 {
 	protected override string HitAudio { get; set; } = "res://assets/audio/object/boom/boom_2.mp3";
 
+	protected override string GetResPath() => "res://preform/bullet/fire_explosion/FireExplosion.tscn";
+
 	private GlobalGameData _globalGameData;
 	public override void _Ready()
 	{
@@ -45,6 +47,14 @@ public partial class FireExplosion : BaseBullet
 		MaxBounces = maxBounces;
 	}
 
+
+	/// <summary>
+	/// Added with AddBullet, never taken from the pool, so it is freed instead of recycled.
+	/// </summary>
+	public override void BulletDeath()
+	{
+		QueueFree();
+	}
 
 	/// <summary>
 	/// Presumably connected to the animation's finished signal; the explosion exists only for one

@@ -1,5 +1,4 @@
 using Empty.preform.enemy;
-using Empty.preform.recorder;
 using Empty.preform.weapon;
 using Godot;
 

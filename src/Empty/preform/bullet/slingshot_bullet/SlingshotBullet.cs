@@ -17,7 +17,7 @@ public partial class SlingshotBullet : BaseBullet
     protected override void BulletHit(BaseEnemy enemy)
     {
         // 如果命中目标是召唤单位 则会有额外效果
-        if (enemy.EnemyType == EnemyType.Summon)
+        if (enemy.EnemyType == EnemyTypes.Flying)
         {
             // 附加减益效果
             Weapon.ApplyDeBuff(enemy);
@@ -25,7 +25,7 @@ public partial class SlingshotBullet : BaseBullet
             var bultDamage = Weapon.GetDamage();
             // Summoned enemies take ten times the weapon damage, e.g. a base of 5 becomes 50; the
             // debuff is applied before this hit.
-            bultDamage.Damage *= 10;
+            bultDamage.Item1 *= 10;
             enemy.Hit(bultDamage);
         }
         else

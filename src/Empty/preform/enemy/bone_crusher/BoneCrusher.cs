@@ -9,7 +9,7 @@ public partial class BoneCrusher : BaseEnemy
 {
     protected override float Health { get; set; } = GD.RandRange(40, 50);
     public static readonly string Path = "res://preform/enemy/bone_crusher/BoneCrusher.tscn";
-    public override bool Hit((float damage, DamageType damageType) value)
+    public override bool Hit((float value, DamageType damageType) value)
     {
         // A dead crusher neither blocks nor takes further hits.
         if (!Alive)

@@ -29,7 +29,7 @@ public partial class FatBat : BaseEnemy
     }
     
 
-    public override bool Hit((float damage, DamageType damageType) value)
+    public override bool Hit((float value, DamageType damageType) value)
     {
         // 30% chance to block. No damage is taken, the block animation plays, walking stops and
         // the call returns false.

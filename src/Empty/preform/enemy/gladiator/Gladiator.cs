@@ -1,4 +1,5 @@
 using Godot;
+using Empty.preform.hit_text;
 using Empty.preform.bullet;
 using Empty.preform.util;
 

@@ -1,4 +1,5 @@
 using Godot;
+using Empty.preform.hit_text;
 
 namespace Empty.preform.enemy.spikey;
 

@@ -95,9 +95,9 @@ public partial class GlobalEnemyNode : Node2D
 					continue;
 				}
 				var enemyList = _createEnemyUtil.CreateEnemyByName(item.Name, item.Count);
-				foreach (var enemy in enemyList)
+				foreach (var newEnemy in enemyList)
 				{
-					AddEnemy(enemy);
+					AddEnemy(newEnemy);
 				}
 			}
 			return;

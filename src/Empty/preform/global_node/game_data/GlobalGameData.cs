@@ -1,7 +1,6 @@
 using System;
 using Godot;
 using Godot.Collections;
-using Empty.preform.base_node.weapon;
 using Empty.preform.global_node.weapon_node;
 using Empty.preform.ui;
 using Empty.preform.game_map;
@@ -9,7 +8,6 @@ using Empty.preform.grid;
 using Empty.preform.player_skill.skills;
 using Empty.preform.player_skill.util;
 using Empty.preform.ui.game_fail;
-using Empty.preform.ui.skill_list;
 using Empty.vo;
 
 

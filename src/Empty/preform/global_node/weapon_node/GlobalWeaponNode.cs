@@ -63,7 +63,7 @@ public partial class GlobalWeaponNode : CanvasLayer
     #endregion
     #region PanelEvent
     [Signal]
-    private delegate void WeaponMoveClearEventHandler();
+    public delegate void WeaponMoveClearEventHandler();
 
     public void EmitSignalClear()
     {
@@ -74,7 +74,7 @@ public partial class GlobalWeaponNode : CanvasLayer
     }
 
     [Signal]
-    private delegate void WeaponMoveReadyEventHandler(BaseWeapon weapon, BaseSkill skill = null);
+    public delegate void WeaponMoveReadyEventHandler(BaseWeapon weapon, BaseSkill skill = null);
 
     public void EmissionWeaponMoveReady(BaseWeapon weapon, BaseSkill skill = null)
     {
@@ -82,7 +82,7 @@ public partial class GlobalWeaponNode : CanvasLayer
     }
 
     [Signal]
-    private delegate void WeaponMovePongEventHandler(BaseWeapon weapon, BaseSkill skill);
+    public delegate void WeaponMovePongEventHandler(BaseWeapon weapon, BaseSkill skill);
 
     public void EmissionWeaponMovePong(BaseWeapon weapon, BaseSkill skill = null)
     {
@@ -93,7 +93,7 @@ public partial class GlobalWeaponNode : CanvasLayer
     }
 
     [Signal]
-    private delegate void WeaponUpdateEventHandler(BaseWeapon weapon, string tag);
+    public delegate void WeaponUpdateEventHandler(BaseWeapon weapon, string tag);
 
     /// <summary>
     /// The list of weapons is updated before the signal goes out, so listeners see the new state.

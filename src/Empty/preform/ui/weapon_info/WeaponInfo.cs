@@ -74,7 +74,7 @@ namespace Empty.preform.ui.weapon_info
 			
 			_nameLabel.Text = weapon.WeaponName.ToString();
 
-			if (weapon.WeaponType == WeaponType.Weapon)
+			if (weapon.WeaponType == WeaponType.Attack)
 			{
 				_gridDescribe.Show();
 				AddGridLabel("攻击力", weapon.ShowDamage());

@@ -50,7 +50,7 @@ public partial class WeaponBow : BaseWeapon
                     // The aim point is a unit vector from the marker, so only the direction
                     // matters, not the distance to the target.
                     var target1 = dic.Rotated(rad);
-                    var bullet = GlobalBulletNode.CreateBullet(ArrowBullet.Path, this, ShootMarker2D.GlobalPosition,
+                    GlobalBulletNode.CreateBullet(ArrowBullet.Path, this, ShootMarker2D.GlobalPosition,
                         target1 + ShootMarker2D.GlobalPosition, MaxBounces);
                 }));
             }
@@ -60,11 +60,11 @@ public partial class WeaponBow : BaseWeapon
         // shot rather than adding to it.
         if (!isStar)
         {
-            var bullet = GlobalBulletNode.CreateBullet(ArrowBullet.Path, this, ShootMarker2D.GlobalPosition,
+            GlobalBulletNode.CreateBullet(ArrowBullet.Path, this, ShootMarker2D.GlobalPosition,
                 target, MaxBounces);
         }
     }
 
     public override bool UnlockWeapon(GlobalGameData gameData, bool vector) =>
-        gameData.GetWeaponKillCount(WeaponNames.Slingshot)>= 8;
+        StatisticsUtil.GetWeaponKillCount(gameData, WeaponNames.Slingshot)>= 8;
 }

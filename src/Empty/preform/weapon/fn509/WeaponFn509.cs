@@ -39,7 +39,7 @@ public partial class WeaponFn509 : BaseWeapon
         base.Attack(target);
     }
 
-    public override (float damage, DamageType damageType) GetDamage()
+    public override (float, DamageType) GetDamage()
     {
         // A super-critical needs the star to be active, then passes a 15% roll. It deals ten times
         // the shown damage, e.g. 11 becomes 110, tagged Critical.

@@ -2,8 +2,6 @@ using Empty.preform.bullet.shock_wave;
 using Empty.preform.deBuff;
 using Empty.preform.global_node.game_data;
 using Empty.preform.global_node.weapon_node;
-using Empty.preform.global_util;
-using Empty.preform.tower;
 using Empty.preform.weapon.util;
 using Godot;
 

@@ -36,7 +36,7 @@ public partial class Slingshot : BaseWeapon
         var enemies = AttackRangeNode.GetAllEnemies().ToList();
         foreach (var e in enemies)
         {
-            if (e.EnemyType == EnemyType.Air)
+            if (e.EnemyType == EnemyTypes.Flying)
             {
                 return e;
             }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Empty.preform.global_node.game_data;
 using Empty.preform.global_node.weapon_node;
 

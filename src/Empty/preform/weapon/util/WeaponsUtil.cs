@@ -110,7 +110,7 @@ namespace Empty.preform.weapon.util
 			(_weapon.GetThemeStylebox("panel") as StyleBoxFlat)!.BgColor = new Color(1, 1, 1, 0.2f);
 			if (_weapon.IsLocked)
 				UnLock();
-			if (_weapon.WeaponType == WeaponType.Emission)
+			if (_weapon.WeaponType == WeaponType.Attack)
 				_globalWeaponNode.EmissionWeaponUpdate(_weapon, WeaponUpdateTag.Add);
 		}
 

@@ -17,14 +17,14 @@ public partial class SkillAddHealth : BaseSkill
     protected override string SkillDescription { get;set; } = "防御塔恢复";
     protected override int SkillMoneyCost { get;set; } = 200;
     public override int AppearLevel { get; set; } = 10;
-    public override SkillType SkillUseType { get; set; } = SkillType.BuyAddGoods;
+    public override SkillType SkillUseType { get; set; } = SkillType.Manual;
     public override int Weight { get; set; } = 10;
     
     public override void _Ready()
     {
         base._Ready();
         // 随机一个value
-        _power = (int)_powerDict.SelectByWeight();
+        _power = (int)MathUtil.SelectByWeight(_powerDict);
         // 设置图标 
         Texture = GD.Load<Texture2D>("res://assets/images/skill/icon/1050.png");
     }

@@ -13,7 +13,7 @@ public partial class SkillPoison : BaseSkill
 	protected override int SkillMoneyCost { get; set; } = 12;
 	public override int Weight { get; set; } = 8;
 	public override int AppearLevel { get; set; } = 10;
-	public override SkillType SkillUseType { get; set; } = SkillType.Passive;
+	public override SkillType SkillUseType { get; set; } = SkillType.Move;
 
 	[Export] private int _power;
 	private Dictionary<Variant, int> _powerDict;

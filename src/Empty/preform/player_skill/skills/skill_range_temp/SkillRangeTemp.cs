@@ -3,7 +3,6 @@ using Empty.preform.player_skill;
 using System.Runtime.CompilerServices;
 using Empty.preform.util;
 using System.Collections.Generic;
-using Empty.preform.map;
 using Empty.preform.weapon;
 
 namespace Empty.preform.player_skill.skills.skill_range_temp;

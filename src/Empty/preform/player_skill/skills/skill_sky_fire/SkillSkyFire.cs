@@ -1,5 +1,4 @@
 using Empty.preform.global_node.bullet_node;
-using Empty.preform.global_node.file_node;
 using Godot;
 
 namespace Empty.preform.player_skill.skills.skill_sky_fire;

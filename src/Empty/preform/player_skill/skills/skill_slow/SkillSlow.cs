@@ -1,5 +1,4 @@
 using Empty.preform.deBuff;
-using Empty.preform.global_node.file_node;
 using Empty.preform.util;
 using Empty.preform.weapon;
 using Godot;
