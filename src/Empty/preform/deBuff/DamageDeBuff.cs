@@ -1,11 +1,18 @@
 using Empty.preform;
 using Empty.preform.enemy;
+using Empty.preform.global_node.game_data;
+using Empty.preform.global_node.weapon_node;
 using Empty.preform.hit_text;
 
 namespace Empty.preform.deBuff
 {
 	public partial class DamageDeBuff : DeBuff
 	{
+		/// <summary>
+		/// The weapon whose kills this damage counts, if a weapon dealt it.
+		/// </summary>
+		public WeaponNames? WeaponName;
+
 		protected override void OnTimerTimeout()
 		{
 			base.OnTimerTimeout();
@@ -13,7 +20,10 @@ namespace Empty.preform.deBuff
 			// value.
 			if (Strength > 0)
 			{
-				Enemy.Hit((Strength, DamageType.Buff));
+				if (Enemy.Hit((Strength, DamageType.Buff)) && WeaponName != null)
+				{
+					GetNode<GlobalGameData>("/root/GlobalGameData").GetUserData().UpdateKillCount(WeaponName.Value, 1);
+				}
 			}
 			else
 			{

@@ -69,9 +69,9 @@ public partial class StartPage : Control
             _gameData.IsContinue = false;
             _sceneManager.ChangeScene("res://scene/select_level/SelectLevel.tscn");
             // 并且记录现在已经取得过游玩资格了
-            var configData = new ConfigFile();
+            var configData = _gameData.GetConfigData();
             configData.SetValue("TapTap", "AntiAddiction", true);
-            configData.Save("user://user_setting.cfg");
+            _gameData.SetConfigData(configData);
         }
         else if (!new int[] { 1000, 1001, 9002 }
                  .Contains(code))

@@ -1,4 +1,5 @@
 using Empty.preform.enemy;
+using Empty.preform.global_node.game_data;
 using Empty.preform.weapon;
 using Godot;
 
@@ -60,7 +61,10 @@ namespace Empty.preform.bullet.laser
 			if (area is BaseEnemy enemy)
 			{
 				_weapon.ApplyDeBuff(enemy);
-				enemy.Hit(_weapon.GetDamage());
+				if (enemy.Hit(_weapon.GetDamage()))
+				{
+					GetNode<GlobalGameData>("/root/GlobalGameData").GetUserData().UpdateKillCount(_weapon.WeaponName, 1);
+				}
 			}
 		}
 	}

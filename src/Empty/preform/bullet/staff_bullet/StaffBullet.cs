@@ -19,6 +19,7 @@ namespace Empty.preform.bullet.staff_bullet
             // Keyed by this bullet's Rid so each bullet adds its own damage-over-time debuff;
             // weapon damage every 0.5 seconds for 1.5 seconds.
             damageDeBuff.InitBuff(GetRid().ToString(), 1.5F, Weapon.GetDamage().Item1, 0.5f);
+            damageDeBuff.WeaponName = Weapon.WeaponName;
             enemy.AddDeBuff(damageDeBuff);
             if (Weapon.IsStar())
             {

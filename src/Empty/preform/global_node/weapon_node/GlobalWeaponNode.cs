@@ -380,9 +380,9 @@ public partial class GlobalWeaponNode : CanvasLayer
                             if (skillNode is not BaseSkill skill) continue;
                             var skillPacked = new PackedScene();
                             skillPacked.Pack(skill);
-                            // Skills are keyed by the panel name, so a second skill under the same
-                            // weapon would repeat a key already added.
-                            mapSkills.Add(dragPanel.Name, skillPacked);
+                            // Skills are keyed by the panel name and BaseMap restores one per panel,
+                            // so a later skill under the same weapon takes the earlier one's place.
+                            mapSkills[dragPanel.Name] = skillPacked;
                         }
                     }
 

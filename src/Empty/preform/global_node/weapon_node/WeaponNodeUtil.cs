@@ -91,9 +91,8 @@ public class WeaponNodeUtil
 
 		if(!useAll)
 		{
-			// Throws if no current weapon is set for tag*2, including above the top tier of 512.
-			// It never returns null on this path.
-			var currentWeaponName = _currentWeapon[tag*2];
+			// Above the top tier of 512 no current weapon is set, so null is returned as below.
+			if (!_currentWeapon.TryGetValue(tag * 2, out var currentWeaponName)) return null;
 			return _weaponScenes[currentWeaponName];
 		}
 

@@ -72,7 +72,10 @@ public partial class WeaponClock : BaseWeapon
         // loop.
         foreach (var enemy in enemies.ToList())
         {
-            enemy.Hit(GetDamage());
+            if (enemy.Hit(GetDamage()))
+            {
+                GlobalGameData.GetUserData().UpdateKillCount(WeaponName, 1);
+            }
         }
     }
 

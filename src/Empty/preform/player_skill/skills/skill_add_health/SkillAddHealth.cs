@@ -11,7 +11,11 @@ public partial class SkillAddHealth : BaseSkill
     /// <summary> 技能增加的值 </summary>
     private int _power;
     /// <summary> _power的随机值 </summary>
-    private Godot.Collections.Dictionary<Variant,int> _powerDict;
+    private Godot.Collections.Dictionary<Variant,int> _powerDict = new() {
+        {30, 5000},
+        {50, 2500},
+        {80, 1000},
+    };
 
     public override string SkillName { get; set; } = "治疗术";
     protected override string SkillDescription { get;set; } = "防御塔恢复";

@@ -7,7 +7,11 @@ namespace Empty.preform.player_skill.skills.skill_critical_damage;
 public partial class SkillCriticalDamage : BaseSkill
 {
     [Export] private int _power;
-    private Godot.Collections.Dictionary<Variant, int> _powerDict;
+    private Godot.Collections.Dictionary<Variant, int> _powerDict = new() {
+        {2, 5000},
+        {3, 2500},
+        {5, 1000},
+    };
     public override string SkillName { get; set; } = "狂热";
     protected override string SkillDescription { get; set; }
     protected override int SkillMoneyCost { get; set; } = 30;

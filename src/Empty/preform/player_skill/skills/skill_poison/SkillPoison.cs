@@ -16,7 +16,11 @@ public partial class SkillPoison : BaseSkill
 	public override SkillType SkillUseType { get; set; } = SkillType.Move;
 
 	[Export] private int _power;
-	private Dictionary<Variant, int> _powerDict;
+	private Dictionary<Variant, int> _powerDict = new() {
+		{1, 5000},
+		{2, 2500},
+		{3, 1000},
+	};
 
 	public override void _Ready()
 	{

@@ -12,7 +12,11 @@ public partial class SkillRange : BaseSkill
 	protected override int SkillMoneyCost { get; set; } = 8;
 	public override int AppearLevel { get; set; } = 7;
 	private int _power;
-	private Dictionary<Variant, int> _powerDict;
+	private Dictionary<Variant, int> _powerDict = new() {
+		{5, 5000},
+		{10, 2500},
+		{15, 1000},
+	};
 
 	public override void _Ready()
 	{

@@ -38,7 +38,9 @@ public partial class SkillReward : BaseSkill {
         base._Ready();
         // Rolled on every _Ready, overwriting any exported _power, so the amount shown in the
         // description is fixed once the node enters the tree.
-        _power = (int)MathUtil.SelectByWeight(_powerDict);
+        // The chosen key is a low and a high amount; the reward is drawn between them.
+        var range = MathUtil.SelectByWeight(_powerDict).AsInt32Array();
+        _power = GD.RandRange(range[0], range[1]);
     }
 
     protected override bool SkillUse() {
