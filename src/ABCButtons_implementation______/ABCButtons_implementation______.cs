@@ -1,5 +1,7 @@
 namespace ABCButtons_implementation______
 {
+    public delegate void MouseProc(int x, int y, int mb);
+
     public class ABCButtons_implementation______
     {
         public static ABCButtons.ButtonABC __pressedButton;

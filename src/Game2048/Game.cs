@@ -569,6 +569,18 @@ namespace Game2048
             putRandomSquare();
         }
 
+        [System.STAThread]
+        public static void Main()
+        {
+            InitializeModules();
+            ResetState();
+            StartGame();
+            // Modules finish in reverse order: the buttons take over the mouse handlers, then the
+            // window runs its message loop until it is closed.
+            ABCButtons_implementation______.ABCButtons_implementation______.Shutdown();
+            GraphABC_implementation______.GraphABC_implementation______.Shutdown();
+        }
+
         public static void InitializeModules()
         {
             // Runs once, and later calls return at once.

@@ -7,6 +7,8 @@ namespace Game2048
 {
     public sealed partial class PointArray : IEnumerable, IEnumerable<Point>
     {
+        public Point[] NullBasedArray;
+
         public PointArray()
         {
             // 17 slots hold up to 16 cell positions of the 4×4 grid.

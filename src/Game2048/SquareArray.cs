@@ -6,6 +6,8 @@ namespace Game2048
 {
     public sealed partial class SquareArray : IEnumerable, IEnumerable<TSquare>
     {
+        public TSquare[] NullBasedArray;
+
         public SquareArray()
         {
             // Four slots, one per cell of a row. The indexer maps index i to NullBasedArray[i -
