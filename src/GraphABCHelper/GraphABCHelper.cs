@@ -8,7 +8,13 @@ namespace GraphABCHelper
         public static Bitmap GetView(Bitmap bmp, Rectangle r)
         {
             r.Intersect(new Rectangle(0, 0, bmp.Width, bmp.Height));
-            return bmp.Clone(r, bmp.PixelFormat);
+            var view = new Bitmap(r.Width, r.Height);
+            using (Graphics g = Graphics.FromImage(view))
+            {
+                g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceCopy;
+                g.DrawImageUnscaled(bmp, -r.X, -r.Y);
+            }
+            return view;
         }
     }
 }
