@@ -38,7 +38,8 @@ namespace ABCButtons_implementation______
 
         public static void ButtonsMouseUp(int x, int y, int mb)
         {
-            // A release counts only after a press on a button. Otherwise it is ignored.
+            // A release counts as a click only after a press on a button. Otherwise it goes to the
+            // handler installed before the buttons.
             if (__pressedButton != null)
             {
                 __pressedButton.MoveOn(-1, -1);
@@ -50,6 +51,8 @@ namespace ABCButtons_implementation______
                 if (uiel != null && uiel.OnClickExt != null) uiel.OnClickExt(uiel);
                 if (uiel == null && OldOnMouseUp != null) OldOnMouseUp(x, y, mb);
             }
+            else if (OldOnMouseUp != null)
+                OldOnMouseUp(x, y, mb);
         }
     }
 }

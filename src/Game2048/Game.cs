@@ -277,7 +277,8 @@ namespace Game2048
         public static void replaceSquares(TSquare square1, TSquare square2)
         {
             // Swaps the contents (colour, text, value and font colour), not the square objects,
-            // which stay at their screen positions.
+            // which stay at their screen positions. A tile already in place is not a move.
+            if (object.ReferenceEquals(square1, square2)) return;
             System.Drawing.Color col = square1.Color;
             System.Drawing.Color fcol = square1.FontColor;
             string s = square1.Text;
@@ -304,20 +305,21 @@ namespace Game2048
                     square1 = gField[i].NullBasedArray[a - 1];
                     if (square1.value != 0)
                     {
-                        // Walks toward the edge. A different tile stops the slide one cell short
-                        // of it, an equal one merges, and a path of empty cells leads all the way
-                        // to the edge.
+                        // Walks toward the edge. A different tile, or one merged in this move,
+                        // stops the slide one cell short of it, an equal one merges, and a path of
+                        // empty cells leads all the way to the edge.
                         for (int x = i - 1; x >= 1; x--)
                         {
                             square2 = gField[x].NullBasedArray[a - 1];
                             if (square2.value != 0)
                             {
-                                if (square2.value != square1.value)
+                                if (square2.value != square1.value || square2.merged)
                                 {
                                     replaceSquares(square1, getSquareByPos(x + 1, a));
                                     break;
                                 }
                                 square2.setNumber(2 * square2.value);
+                                square2.merged = true;
                                 // The score grows by square2.value as read after setNumber.
                                 addScore(square2.value);
                                 clearSquare(ref square1);
@@ -345,12 +347,13 @@ namespace Game2048
                             square2 = gField[x].NullBasedArray[a - 1];
                             if (square2.value != 0)
                             {
-                                if (square2.value != square1.value)
+                                if (square2.value != square1.value || square2.merged)
                                 {
                                     replaceSquares(square1, getSquareByPos(x - 1, a));
                                     break;
                                 }
                                 square2.setNumber(2 * square2.value);
+                                square2.merged = true;
                                 addScore(square2.value);
                                 clearSquare(ref square1);
                                 break;
@@ -376,12 +379,13 @@ namespace Game2048
                             square2 = gField[i].NullBasedArray[x - 1];
                             if (square2.value != 0)
                             {
-                                if (square2.value != square1.value)
+                                if (square2.value != square1.value || square2.merged)
                                 {
                                     replaceSquares(square1, getSquareByPos(i, x + 1));
                                     break;
                                 }
                                 square2.setNumber(2 * square2.value);
+                                square2.merged = true;
                                 addScore(square2.value);
                                 clearSquare(ref square1);
                                 break;
@@ -407,12 +411,13 @@ namespace Game2048
                             square2 = gField[i].NullBasedArray[x - 1];
                             if (square2.value != 0)
                             {
-                                if (square2.value != square1.value)
+                                if (square2.value != square1.value || square2.merged)
                                 {
                                     replaceSquares(square1, getSquareByPos(i, x - 1));
                                     break;
                                 }
                                 square2.setNumber(2 * square2.value);
+                                square2.merged = true;
                                 addScore(square2.value);
                                 clearSquare(ref square1);
                                 break;
@@ -427,6 +432,9 @@ namespace Game2048
         {
             // Reset first. The move functions set it again through replaceSquares and addScore.
             moved = false;
+            // A tile merged in this move takes no second merge until the next one.
+            foreach (SquareArray row in gField.NullBasedArray)
+                foreach (TSquare square in row) square.merged = false;
             switch (direction)
             {
                 case TDirection.Up:
@@ -443,8 +451,9 @@ namespace Game2048
                     break;
             }
             updateScore();
-            // No tile is added when the key changed nothing.
-            if (moved) putRandomSquare();
+            // No tile is added when the key changed nothing. On a full board with no merge left,
+            // putRandomSquare shows the end of the game.
+            if (moved || !canMove()) putRandomSquare();
         }
 
         public static void newGame()

@@ -15,6 +15,8 @@ namespace Game2048
         public int value;
         // плитка анимируется таймером
         public bool changed;
+        // плитка уже слилась за текущий ход
+        public bool merged;
 
         public TSquare(int x, int y, int w, int h, int r, Color c) : base(x, y, w, h, r, c)
         {
