@@ -124,9 +124,10 @@ namespace _2048
                             swap = true;
                         }
                         // Checked after the slide on the same pair, so a tile that just slid into
-                        // an equal neighbour can still merge in this pass. The combined flag stops
-                        // a merged tile from merging again before updateBoard clears the flags.
-                        if (board[col, row - 1].value == board[col, row].value && board[col, row].value != 0 && board[col, row - 1].combined == false)
+                        // an equal neighbour can still merge in this pass. The combined flags of
+                        // both cells stop a merged tile from merging again, into another tile or
+                        // with one, before updateBoard clears the flags.
+                        if (board[col, row - 1].value == board[col, row].value && board[col, row].value != 0 && board[col, row - 1].combined == false && board[col, row].combined == false)
                         {
                             board[col, row - 1].value = board[col, row - 1].value * 2;
                             board[col, row - 1].combined = true;
@@ -149,7 +150,9 @@ namespace _2048
             {
                 for (x = 0; x <= gridSize - 1; x++)
                 {
-                    for (row = 0; row <= gridSize - 2; row++)
+                    // Pairs are taken from the bottom edge inward, so the pair nearest the edge
+                    // merges first: 2, 2, 2 becomes 2 above 4.
+                    for (row = gridSize - 2; row >= 0; row--)
                     {
                         if (board[col, row + 1].value == 0 && board[col, row].value != 0)
                         {
@@ -157,7 +160,7 @@ namespace _2048
                             board[col, row].value = 0;
                             swap = true;
                         }
-                        if (board[col, row + 1].value == board[col, row].value && board[col, row].value != 0 && board[col, row + 1].combined == false)
+                        if (board[col, row + 1].value == board[col, row].value && board[col, row].value != 0 && board[col, row + 1].combined == false && board[col, row].combined == false)
                         {
                             board[col, row + 1].value = board[col, row + 1].value * 2;
                             board[col, row + 1].combined = true;
@@ -191,7 +194,7 @@ namespace _2048
                         // mover keeps a tile that has just slid into place from merging on the
                         // same step. The flag resets for each column, so the same pair can still
                         // merge on a later sweep of x.
-                        if (board[col - 1, row].value == board[col, row].value && board[col, row].value != 0 && mover == false && board[col - 1, row].combined == false)
+                        if (board[col - 1, row].value == board[col, row].value && board[col, row].value != 0 && mover == false && board[col - 1, row].combined == false && board[col, row].combined == false)
                         {
                             board[col - 1, row].value = board[col - 1, row].value *2;;
                             board[col - 1, row].combined = true;
@@ -212,7 +215,8 @@ namespace _2048
             {
                 for (x = 0; x <= gridSize - 1; x++)
                 {
-                    for (col = 0; col <= gridSize - 2; col++)
+                    // As in moveDown, pairs are taken from the right edge inward.
+                    for (col = gridSize - 2; col >= 0; col--)
                     {
                         bool mover = false;
                         if (board[col + 1, row].value == 0 && board[col, row].value != 0)
@@ -222,7 +226,7 @@ namespace _2048
                             mover = true;
                             swap = true;
                         }
-                        if (board[col + 1, row].value == board[col, row].value && board[col, row].value != 0 && mover == false && board[col + 1, row].combined == false)
+                        if (board[col + 1, row].value == board[col, row].value && board[col, row].value != 0 && mover == false && board[col + 1, row].combined == false && board[col, row].combined == false)
                         {
                             board[col + 1, row].value = board[col + 1, row].value * 2;; ;
                             board[col + 1, row].combined = true;
@@ -325,7 +329,12 @@ namespace _2048
                     if (board[c, r].value > maxValue)
                     {
                         maxValue = board[c, r].value;
+                        // Automatic play waits while the box is open, so no move runs inside this
+                        // loop and takes over r and c.
+                        bool autoPlay = Timer1.Enabled;
+                        Timer1.Stop();
                         Interaction.MsgBox(board[c, r].value + " unlocked after " + moves + " moves.");
+                        Timer1.Enabled = autoPlay;
                     }
                 }
             }

@@ -74,6 +74,8 @@ namespace _2048
                 tmpvalue /= 2;
             }
             if(i>=7)i++;
+            // There are 16 console colours: from 16384 up the colours start again at Black.
+            i %= 16;
             m_frontColor = (ConsoleColor)i;
             m_backColor = (ConsoleColor)i;
             base.draw();

@@ -38,6 +38,17 @@ namespace Games.Tests
             Assert.Equal(3, Tiles());
             Assert.Equal("Moves: 1", moveLabel.Text);
 
+            // A merged tile merges once per move, and the pair nearest the edge merges first.
+            foreach (var cell in board) if (cell != null) cell.value = 0;
+            board[1, 1].value = 4; board[1, 2].value = 2; board[1, 3].value = 2;
+            Press(form, Keys.W);
+            Assert.Equal(new[] { 4, 4 }, new[] { board[1, 0].value, board[1, 1].value });
+            foreach (var cell in board) if (cell != null) cell.value = 0;
+            board[1, 0].value = 2; board[1, 1].value = 2; board[1, 2].value = 4;
+            board[2, 1].value = 2; board[2, 2].value = 2; board[2, 3].value = 2;
+            Press(form, Keys.S);
+            Assert.Equal(new[] { 4, 4, 2, 4 }, new[] { board[1, 2].value, board[1, 3].value, board[2, 2].value, board[2, 3].value });
+
             var timer = (Timer)typeof(_2048.Form1).GetProperty("Timer1", Any).GetValue(form);
             Press(form, Keys.P);
             Assert.True(timer.Enabled);
