@@ -100,8 +100,8 @@ namespace WpfApplication3
 
         /// <summary>
         /// Pushes every row's tiles toward column 3, keeping their order, and leaves the zeros on
-        /// the left. For example, [2,0,4,0] becomes [0,0,2,4]. The inner loop starts at j, so each
-        /// outer pass carries one tile all the way right through the empty cells.
+        /// the left. For example, [2,0,4,0] becomes [0,0,2,4]. Each of the four passes runs over the
+        /// whole row and carries a tile right through the empty cells after it.
         /// </summary>
         public void Sort()
         {
@@ -109,7 +109,7 @@ namespace WpfApplication3
             {
                 for (int j = 0; j < 4; j++)
                 {
-                    for (int k = j; k < 3; k++)
+                    for (int k = 0; k < 3; k++)
                     {
                         if (matrix[i, k + 1] == 0)
                         {
@@ -155,10 +155,11 @@ namespace WpfApplication3
                             sc += matrix[i, j - 1];
                             Score.Content = "Score : " + sc;
 
-                            // Clearing the right cell leaves a gap that the Sort below closes. A
-                            // tile that was just merged then sits at j-1 and is compared with j-2
-                            // on the next pass.
+                            // Clearing the right cell leaves a gap that the Sort below closes. The
+                            // tile that was just merged sits at j-1 and is skipped, so it merges
+                            // only once in this move.
                             matrix[i, j] = 0;
+                            j--;
 
                         }
                     }
@@ -548,16 +549,19 @@ namespace WpfApplication3
         {
             try
             {
-                TextReader fin = new StreamReader(@"C:\Games\hs.txt");
-                var line = fin.ReadLine().ToString();
+                // The file is closed even when a read or a parse fails.
+                using (TextReader fin = new StreamReader(@"C:\Games\hs.txt"))
+                {
+                    var line = fin.ReadLine().ToString();
 
-                string[] score = line.Split(' ');
+                    string[] score = line.Split(' ');
 
-                hs = int.Parse(score[0]);
-                bonus = int.Parse(score[1]);
-                highScore.Content = " High Score : " + hs;
-                Bonus.Content = " Bonus : " + bonus;
-                fin.Close();
+                    hs = int.Parse(score[0]);
+                    bonus = int.Parse(score[1]);
+                    highScore.Content = " High Score : " + hs;
+                    Bonus.Content = " Bonus : " + bonus;
+                    fin.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -621,37 +625,39 @@ namespace WpfApplication3
             xEnd = e.GetPosition(this).X;
             yEnd = e.GetPosition(this).Y;
             Restart.Content = xEnd + " " + yEnd;
+            // As with the keys, a swipe moves nothing while a loss is shown.
+            if (lost == 1) return;
 
             // A drag counts as a swipe only past 300 units in the window's coordinates, out of a
             // window width of 410. The four checks are independent, so a long diagonal drag can
             // run two moves.
             int limit = 300;
 
-            if (xEnd - xStart > limit)
-            {
-                RotateLeft();
-                RotateLeft();
-                calculate(1);
-                RotateRight();
-                RotateRight();
-                test();
-                drawMatrix();
-            }
             if (xEnd - xStart < -limit)
             {
-                calculate(1);
-                test();
-                drawMatrix();
-            }
-            if (yEnd - yStart > limit)
-            {
+                RotateLeft();
                 RotateLeft();
                 calculate(1);
                 RotateRight();
+                RotateRight();
+                test();
+                drawMatrix();
+            }
+            if (xEnd - xStart > limit)
+            {
+                calculate(1);
                 test();
                 drawMatrix();
             }
             if (yEnd - yStart < -limit)
+            {
+                RotateLeft();
+                calculate(1);
+                RotateRight();
+                test();
+                drawMatrix();
+            }
+            if (yEnd - yStart > limit)
             {
                RotateRight();
                 calculate(1);
