@@ -105,8 +105,10 @@ public abstract partial class BaseMap : Node2D
                  && _globalGameData.IsGaming())
         {
             Vector2 mousePos = GetViewport().GetMousePosition();
-            // The offset is measured from the press point, not from the previous motion event.
+            // The offset is measured from the previous motion event, so each bit of drag moves the
+            // camera once.
             var delta = _startPos - mousePos;
+            _startPos = mousePos;
             MoveCamera(delta);
         }
     }

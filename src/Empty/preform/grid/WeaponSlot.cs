@@ -24,9 +24,9 @@ public partial class WeaponSlot : Panel
     {
 	    var (count, padding) = _grid.GetBoxCount();
 
-	    // Slot width is the bar width minus count paddings plus one, shared among count slots,
-	    // e.g. width 300, count 4, padding 10 gives 65.25.
-	    float paddingWidth = (Size.X - padding*count + 1) / count;
+	    // Slot width is the bar width minus count + 1 paddings, shared among count slots, e.g.
+	    // width 300, count 4, padding 10 gives 62.5.
+	    float paddingWidth = (Size.X - padding*(count + 1)) / count;
 
 	    for (int i = 0; i < count; i++)
 	    {

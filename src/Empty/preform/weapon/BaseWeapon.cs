@@ -314,8 +314,12 @@ public abstract partial class BaseWeapon : Panel
         if (currentAS > 0)
         {
             // ShootTimer is null until Activation creates it, and only when AttackSpeedLimit > 0.
+            // A timer stopped by a speed of zero or less starts again.
             if (ShootTimer != null)
+            {
                 ShootTimer.WaitTime = 10f / currentAS;
+                if (ShootTimer.IsStopped() && ShootTimer.IsInsideTree()) ShootTimer.Start();
+            }
         }
         else if (ShootTimer != null)
         {
@@ -353,7 +357,10 @@ public abstract partial class BaseWeapon : Panel
         if (currentAS > 0)
         {
             if (ShootTimer != null)
+            {
                 ShootTimer.WaitTime = 10f / currentAS;
+                if (ShootTimer.IsStopped() && ShootTimer.IsInsideTree()) ShootTimer.Start();
+            }
         }
         else if (ShootTimer != null)
         {

@@ -9,8 +9,8 @@ public partial class Bg : Node2D
     [Export] private float _speed = -60;
 
     /// <summary>
-    /// Two 960-wide strips scroll left. When one passes -960 it jumps to 960, just behind the
-    /// other, giving an endless loop. At -60 px/s each cycle takes 32 s.
+    /// Two 960-wide strips scroll left. When one passes -960 it jumps 1920 ahead, just behind the
+    /// other, keeping its overshoot, giving an endless loop. At -60 px/s each cycle takes 32 s.
     /// </summary>
     public override void _Process(double delta)
     {
@@ -19,12 +19,12 @@ public partial class Bg : Node2D
         _b2.Position += new Vector2(_speed * (float)delta, 0);
         if (_b1.Position.X < -960)
         {
-            _b1.Position = new Vector2(960, 0);
+            _b1.Position += new Vector2(1920, 0);
         }
 
         if (_b2.Position.X < -960)
         {
-            _b2.Position = new Vector2(960, 0);
+            _b2.Position += new Vector2(1920, 0);
         }
     }
 }

@@ -100,6 +100,9 @@ public partial class BoomerangBullet : BaseBullet
 
     public override void BulletDeath()
     {
+        // A hit during the flight home starts no second return.
+        if (_comeBacking) return;
+        _comeBacking = true;
         SetProcess(false);
 
         var tween = CreateTween();
@@ -125,6 +128,7 @@ public partial class BoomerangBullet : BaseBullet
         base.InitBullet(weapon, position, target, maxBounces);
         
         _startPos = position;
+        _comeBacking = false;
         Show();
         SetProcess(true);
         SetPhysicsProcess(true);

@@ -107,11 +107,9 @@ public partial class RotatingBladeBullet : Node2D
                 _weapon!.ApplyDeBuff(enemy);
                 enemy.Hit(_weapon.GetDamage());
             }
-            else
-            {
-                _enemies.Remove(enemy);
+            // An enemy tracked while the blade stood still is dropped on exit, moving or not.
+            if (_enemies.Remove(enemy))
                 enemy.Death -= EnemyDie;
-            }
         }
     }
 

@@ -19,6 +19,11 @@ namespace Empty.preform.bullet.wormhole_bullet
         private GlobalGameData _gameData;
 
         /// <summary>
+        /// The pending timer that opens or closes the portal next.
+        /// </summary>
+        private SceneTreeTimer _timer;
+
+        /// <summary>
         /// Enemies already sent back this level; cleared on each next-level signal, so each enemy
         /// is sent back at most once per level.
         /// </summary>
@@ -60,7 +65,8 @@ namespace Empty.preform.bullet.wormhole_bullet
                 _start = true;
             };
             // Timer keeps running while the tree is paused.
-            GetTree().CreateTimer(10.00, true).Connect("timeout", Callable.From(Stop));
+            _timer = GetTree().CreateTimer(10.00, true);
+            _timer.Connect("timeout", Callable.From(Stop));
         }
 
         /// <summary>
@@ -81,11 +87,15 @@ namespace Empty.preform.bullet.wormhole_bullet
                 SetDeferred("monitoring", false);
                 _start = false;
             };
-            GetTree().CreateTimer(15.00, true).Connect("timeout", Callable.From(Start));
+            _timer = GetTree().CreateTimer(15.00, true);
+            _timer.Connect("timeout", Callable.From(Start));
         }
 
         public void Switch()
         {
+            // The pending open or close is dropped, so only the cycle started here goes on.
+            foreach (var connection in _timer.GetSignalConnectionList("timeout"))
+                _timer.Disconnect("timeout", connection["callable"].AsCallable());
             if (_start) Stop();
             else Start();
         }

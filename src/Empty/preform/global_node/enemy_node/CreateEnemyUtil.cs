@@ -140,10 +140,9 @@ public class CreateEnemyUtil
 					if (name.Contains("|"))
 					{
 						var enemyNames = name.Split("|");
-						// This overwrites name, so on the next loop pass only that chosen enemy is
-						// spawned again, not a new random pick from the list.
-						name = enemyNames[GD.RandRange(0, enemyNames.Length - 1)];
-						path = _enemyName[name];
+						// Each enemy of the batch is a new random pick from the list.
+						var enemyName = enemyNames[GD.RandRange(0, enemyNames.Length - 1)];
+						path = _enemyName[enemyName];
 					}
 					else
 					{

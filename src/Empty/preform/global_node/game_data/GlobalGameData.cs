@@ -244,7 +244,7 @@ public partial class GlobalGameData : CanvasLayer
     public void InitGameTime(int time = 30, bool startTimer = true)
     {
         _gameTime = time;
-        _timer.Start();
+        if (startTimer) _timer.Start();
         EmitSignal(SignalName.GameTimeUpdate, time);
     }
 

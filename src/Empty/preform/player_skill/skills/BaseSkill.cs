@@ -89,12 +89,12 @@ public abstract partial class BaseSkill : TextureRect
     public bool UseSkill()
     {
         // Money is checked first but only taken after SkillUse succeeds, so a failed placement
-        // costs nothing.
-        if (!GameData.EnoughMoney(SkillMoneyCost))
+        // costs nothing. The price is the shown one, which a skill may override.
+        if (!GameData.EnoughMoney(GetMoneyCost()))
             return false;
         if (SkillUse())
         {
-            GameData.UpdateCoin(-SkillMoneyCost);
+            GameData.UpdateCoin(-GetMoneyCost());
             return true;
         }
         else

@@ -75,11 +75,16 @@ public partial class SelectWeapon : Control
         _canUseWeapons.AddRange(_globalGameData.BaseWeapons);
         _canUseWeapons.AddRange(_globalGameData.GetRewardWeapons());
         // The order of _weaponNames is kept, so index 0 is the first unlocked weapon in slot
-        // order. If none is unlocked, indexing [0] below has nothing to read.
+        // order. If none is unlocked, the slot's first weapon is shown dimmed as locked.
         _unlockWeapons = new Godot.Collections.Array<WeaponNames>(_weaponNames.Intersect(_canUseWeapons).ToArray());
-        _currentWeapon = _globalWeaponNode.GetWeaponNode(_unlockWeapons[0]);
+        var firstWeapon = _unlockWeapons.Count > 0 ? _unlockWeapons[0] : _weaponNames[0];
+        _currentWeapon = _globalWeaponNode.GetWeaponNode(firstWeapon);
         _weaponPanel.CustomMinimumSize = new Vector2(50, 50);
         _weaponPanel.AddChild(_currentWeapon);
+        if (!IsUnLock(firstWeapon))
+        {
+            _currentWeapon.GetSprite().Modulate = new Color(0, 0, 0, 0.5f);
+        }
         foreach (var wn in _weaponNames)
         {
             var weapon = _globalWeaponNode.GetWeaponNode(wn);
@@ -100,7 +105,7 @@ public partial class SelectWeapon : Control
             }));
         }
         // The current weapon is hidden from the list so it is not offered twice.
-        RefreshPending(_unlockWeapons[0]);
+        RefreshPending(firstWeapon);
     }
 
     private bool IsUnLock(WeaponNames name)
@@ -166,7 +171,8 @@ public partial class SelectWeapon : Control
     // 点击展开
     private void _on_panel_gui_input(InputEvent @event)
     {
-        if (@event.IsActionPressed("click"))
+        // A slot without weapons has no current weapon to open or show.
+        if (@event.IsActionPressed("click") && _currentWeapon != null)
         {
             if (_pending.Visible)
             {

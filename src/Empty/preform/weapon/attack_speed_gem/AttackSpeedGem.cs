@@ -21,6 +21,7 @@ public partial class AttackSpeedGem : BaseWeapon
 	public override int UpdateAttackSpeed(int speed)
 	{
 		// Own speed is capped at AttackSpeedLimit, e.g. 18 + 5 gives 20.
+		var oldSpeed = AttackSpeed;
 		AttackSpeed += speed;
 		// 如果大于限定值为限定值
 		if (AttackSpeed > AttackSpeedLimit)
@@ -28,8 +29,9 @@ public partial class AttackSpeedGem : BaseWeapon
 			AttackSpeed = AttackSpeedLimit;
 		}
 
-		// The full increment, not the capped one, is passed to the other weapons.
-		UpdateAllWeaponsAttackSpeed(speed);
+		// Only the capped increment is passed to the other weapons, so RemoveWeapon takes back
+		// exactly what they were given.
+		UpdateAllWeaponsAttackSpeed(AttackSpeed - oldSpeed);
 		return speed;
 	}
 

@@ -46,9 +46,11 @@ public partial class WeaponDagger : BaseWeapon
     }
     public override int UpdateDamage(float damage)
     {
-        // Before the star is activated there is no circling dagger to update.
+        // Before the star is activated there is no circling dagger to update. It takes the damage
+        // after the update.
+        var result = base.UpdateDamage(damage);
         _star?.SetDamage(ShowDamage());
-        return base.UpdateDamage(damage);
+        return result;
     }
 
     public override void ActivateStar()

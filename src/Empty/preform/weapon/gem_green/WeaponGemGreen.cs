@@ -19,9 +19,9 @@ public partial class WeaponGemGreen : BaseWeapon
 
     public override void BuffActivation(BaseWeapon target)
     {
-        // Speed is raised by 3 per activation. The cap is only checked beforehand, so the result
-        // can pass the limit.
-        target.UpdateAttackSpeed(3);
+        // Speed is raised by 2 per activation, as Describe says. The cap is only checked
+        // beforehand, so the result can pass the limit.
+        target.UpdateAttackSpeed(2);
         base.BuffActivation(target);
     }
 
@@ -44,10 +44,10 @@ public partial class WeaponGemGreen : BaseWeapon
     /// </summary>
     public override bool UnlockWeapon(GlobalGameData gameData, bool vector)
     {
-        // Reads the GemRed kill statistic. A count of 10 or more unlocks this gem; otherwise the
-        // base rule applies.
+        // Reads the GemRed kill statistic. A count of 20 or more unlocks this gem, as
+        // UnlockCondition says; otherwise the base rule applies.
         var killCount = StatisticsUtil.GetWeaponKillCount(gameData, WeaponNames.GemRed);
-        if (killCount >= 10)
+        if (killCount >= 20)
         {
             return true;
         }

@@ -127,8 +127,9 @@ namespace Empty.preform.weapon.util
 		public void UpdateWeaponSize(Vector2 size)
 		{
 			_weapon.Size = size;
-			// GetSprite may return null when the tile has neither sprite node.
-			GetSprite().Position = size / 2;
+			// GetSprite returns null when the tile has neither sprite node, and then there is none
+			// to centre.
+			if (GetSprite() != null) GetSprite().Position = size / 2;
 			if (_weapon.BulletCountLabel != null)
 				_weapon.BulletCountLabel.Position = new Vector2(3, _weapon.Size.Y - 13);
 			_weapon.PivotOffset = size / 2;

@@ -6,7 +6,11 @@ namespace Empty.preform.player_skill.skills.skill_attack
     public partial class SkillAttack : BaseSkill
     {
         private int _power;
-        private Godot.Collections.Dictionary<Variant, int> _powerDict;
+        private Godot.Collections.Dictionary<Variant, int> _powerDict = new() {
+            {1, 5000},
+            {2, 2500},
+            {3, 1000},
+        };
 
         public override string SkillName { get; set; }
         protected override string SkillDescription { get; set; }

@@ -10,7 +10,11 @@ namespace Empty.preform.player_skill.skills.skill_attack_temporary
         /// A non-zero value set in the inspector fixes the bonus and skips the weighted pick.
         /// </summary>
         [Export] private int _power;
-        private Godot.Collections.Dictionary<Variant, int> _powerDict;
+        private Godot.Collections.Dictionary<Variant, int> _powerDict = new() {
+            {1, 5000},
+            {2, 2500},
+            {3, 1000},
+        };
 
         public override string SkillName { get; set; }
         protected override string SkillDescription { get; set; }

@@ -15,7 +15,11 @@ public partial class SkillCriticalRate : BaseSkill
     public override SkillType SkillUseType { get; set; }
     [Export]
     private int _power;
-    private Godot.Collections.Dictionary<Variant, int> _powerDict;
+    private Godot.Collections.Dictionary<Variant, int> _powerDict = new() {
+        {5, 5000},
+        {10, 2500},
+        {15, 1000},
+    };
 
     public override void _Ready()
     {

@@ -16,7 +16,11 @@ public partial class SkillFire : BaseSkill
     public override SkillType SkillUseType { get; set; }
     [Export]
     private int  _power;
-        private Godot.Collections.Dictionary<Variant, int> _powerDict;
+    private Godot.Collections.Dictionary<Variant, int> _powerDict = new() {
+        {1, 5000},
+        {2, 2500},
+        {3, 1000},
+    };
     public override void _Ready()
     {
         base._Ready();

@@ -31,9 +31,9 @@ public partial class SkillSkyFire : BaseSkill
 			GameData.ShowTips("没有可攻击的敌人");
 			return;
 		}
-		// The tween belongs to the first target enemy, so the whole sequence, including the second
-		// drop, runs on that node.
-		var tween = baseEnemy.CreateTween();
+		// The tween belongs to this skill, so the second drop and the base activation still run
+		// when the first target dies.
+		var tween = CreateTween();
 		tween.TweenCallback(Callable.From(() =>
 		{
 			var skyFire = _ps.Instantiate<SkyFire>();

@@ -16,7 +16,11 @@ public partial class SkillSlow : BaseSkill
 	public override int Weight { get; set; } = 0;
 
 	[Export] private int _power;
-	private Godot.Collections.Dictionary<Variant, int> _powerDict;
+	private Godot.Collections.Dictionary<Variant, int> _powerDict = new() {
+		{2, 5000},
+		{3, 2500},
+		{5, 1000},
+	};
 
 	public override void _Ready()
 	{
@@ -31,7 +35,7 @@ public partial class SkillSlow : BaseSkill
 	{
 		// Weapons with zero or negative damage never accept this skill.
 		if (weapon.Damage <= 0) return false;
-		var (_, b) = weapon.GetDeBuffByName(DeBuffName.Fire, _power);
+		var (_, b) = weapon.GetDeBuffByName(DeBuffName.Slow, _power);
 		return b;
 	}
 
