@@ -17,6 +17,11 @@ public partial class AttackSpeedGem : BaseWeapon
 	
 	private PackedScene _buffScene = GD.Load<PackedScene>("res://preform/effect/buff/BuffAdd.tscn");
 
+	/// <summary>
+	/// The WeaponUpdate connection made at activation; RemoveWeapon drops it again.
+	/// </summary>
+	private Callable _weaponUpdate;
+
 
 	public override int UpdateAttackSpeed(int speed)
 	{
@@ -41,7 +46,8 @@ public partial class AttackSpeedGem : BaseWeapon
 		UpdateAllWeaponsAttackSpeed(AttackSpeed);
 		
 		// Weapons added later get the gem's current AttackSpeed through this signal.
-		GlobalWeaponNode.Connect(GlobalWeaponNode.SignalName.WeaponUpdate, Callable.From((BaseWeapon weapon, string tag) => UpdateWeapon(weapon, tag)));
+		_weaponUpdate = Callable.From((BaseWeapon weapon, string tag) => UpdateWeapon(weapon, tag));
+		GlobalWeaponNode.Connect(GlobalWeaponNode.SignalName.WeaponUpdate, _weaponUpdate);
 	}
 
 	public override void ActivateStar()
@@ -82,8 +88,10 @@ public partial class AttackSpeedGem : BaseWeapon
 
 	public override void RemoveWeapon()
 	{
-		// Takes back the full bonus given at activation before the gem leaves the weapon list.
+		// Takes back the full bonus given at activation before the gem leaves the weapon list, and
+		// weapons added after it is gone get none.
 		UpdateAllWeaponsAttackSpeed(-AttackSpeed);
+		GlobalWeaponNode.Disconnect(GlobalWeaponNode.SignalName.WeaponUpdate, _weaponUpdate);
 		base.RemoveWeapon();
 	}
 	
