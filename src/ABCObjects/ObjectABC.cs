@@ -34,7 +34,7 @@ namespace ABCObjects
             get { return new Rectangle(x, y, w, h); }
         }
 
-        public int left
+        public int Left
         {
             get { return x; }
             set { var old = Bounds; x = value; Redraw(old); }

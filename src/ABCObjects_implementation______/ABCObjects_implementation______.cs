@@ -37,14 +37,14 @@ namespace ABCObjects_implementation______
             {
                 var obj = (ABCObjects.ObjectABC)ObjectList[i];
                 if (obj.Visible && drawall && obj.IntersectRect(r))
-                    obj.Draw(obj.left - r.Left, obj.Top - r.Top, gf);
+                    obj.Draw(obj.Left - r.Left, obj.Top - r.Top, gf);
             }
             // UI elements are drawn after all ordinary objects, so they always appear above them.
             for (int i = 0; i < UiObjectList.Count; i++)
             {
                 var obj = (ABCObjects.ObjectABC)UiObjectList[i];
                 if (obj.Visible && drawall && obj.IntersectRect(r))
-                    obj.Draw(obj.left - r.Left, obj.Top - r.Top, gf);
+                    obj.Draw(obj.Left - r.Left, obj.Top - r.Top, gf);
             }
 
             // Only the finished region reaches the window, in a single copy.

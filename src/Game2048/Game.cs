@@ -28,7 +28,7 @@ namespace Game2048
         public const int animDelta = 6;
 
         // сдвиг поля плиток вверх
-        public const TDirection UpDirection = TDirection.Up;
+        public const TDirection tdUp = TDirection.tdUp;
         // сдвиг поля плиток вниз
         public const TDirection tdDown = TDirection.tdDown;
         // сдвиг поля плиток влево
@@ -153,14 +153,14 @@ namespace Game2048
             sq.changed = true;
             if (bigger)
             {
-                sq.left = sq.left - animDelta;
+                sq.Left = sq.Left - animDelta;
                 sq.Top = sq.Top - animDelta;
                 sq.Width = sq.Width + animDelta;
                 sq.Height = sq.Height + animDelta;
             }
             else
             {
-                sq.left = sq.left + animDelta;
+                sq.Left = sq.Left + animDelta;
                 sq.Top = sq.Top + animDelta;
                 sq.Width = sq.Width - animDelta;
                 sq.Height = sq.Height - animDelta;
@@ -437,7 +437,7 @@ namespace Game2048
                 foreach (TSquare square in row) square.merged = false;
             switch (direction)
             {
-                case TDirection.Up:
+                case TDirection.tdUp:
                     moveUp();
                     break;
                 case TDirection.tdDown:
@@ -489,7 +489,7 @@ namespace Game2048
             {
                 //вверх
                 case 38:
-                    move(TDirection.Up);
+                    move(TDirection.tdUp);
                     return;
                 //вниз
                 case 40:
@@ -525,14 +525,14 @@ namespace Game2048
                         // is tested, and Height changes in step with it.
                         if (square.Width > tile)
                         {
-                            square.left = square.left + 1;
+                            square.Left = square.Left + 1;
                             square.Top = square.Top + 1;
                             square.Width = square.Width - 1;
                             square.Height = square.Height - 1;
                         }
                         else
                         {
-                            square.left = square.left - 1;
+                            square.Left = square.Left - 1;
                             square.Top = square.Top - 1;
                             square.Width = square.Width + 1;
                             square.Height = square.Height + 1;

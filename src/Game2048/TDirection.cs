@@ -5,7 +5,7 @@ namespace Game2048
     /// </summary>
     public enum TDirection
     {
-        Up = 0,
+        tdUp = 0,
         tdDown = 1,
         tdLeft = 2,
         tdRight = 3,
