@@ -65,14 +65,13 @@ namespace Game2048
 
         public static void updateScore()
         {
-            GraphABC.GraphABC.Window().Title = "2048 Game!; Score: " + PABCSystem.PABCSystem.IntToStr(score);
+            GraphABC.GraphABC.Window().Title = windowTitle + "; Score: " + PABCSystem.PABCSystem.IntToStr(score);
         }
 
         public static int getRandomNumber()
         {
-            // Random(tile) returns 0..99, so 86 of 100 draws give 2 and 14 give 4. Changing tile
-            // changes this ratio too.
-            return PABCSystem.PABCSystem.Random(tile) <= 85 ? 2 : 4;
+            // Random(100) returns 0..99, so 86 of 100 draws give 2 and 14 give 4.
+            return PABCSystem.PABCSystem.Random(100) <= 85 ? 2 : 4;
         }
 
         public static TSquareColor createColor(System.Drawing.Color bColor, System.Drawing.Color FontColor)
@@ -205,16 +204,16 @@ namespace Game2048
             for (int a = 1; a <= GridSize; a++)
                 for (int i = 2; i <= GridSize; i++)
                 {
-                    TSquare ceil = gField[a].NullBasedArray[i - 1];
-                    if (ceil.value == 0) return true;
-                    if (ceil.value == gField[a].NullBasedArray[i - 2].value) return true;
+                    TSquare cell = gField[a].NullBasedArray[i - 1];
+                    if (cell.value == 0) return true;
+                    if (cell.value == gField[a].NullBasedArray[i - 2].value) return true;
                 }
             for (int i = 1; i <= GridSize; i++)
                 for (int a = 2; a <= GridSize; a++)
                 {
-                    TSquare ceil = gField[a].NullBasedArray[i - 1];
-                    if (ceil.value == 0) return true;
-                    if (ceil.value == gField[a - 1].NullBasedArray[i - 1].value) return true;
+                    TSquare cell = gField[a].NullBasedArray[i - 1];
+                    if (cell.value == 0) return true;
+                    if (cell.value == gField[a - 1].NullBasedArray[i - 1].value) return true;
                 }
             return false;
         }
