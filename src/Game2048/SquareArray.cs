@@ -12,14 +12,14 @@ namespace Game2048
         {
             // Four slots, one per cell of a row. The indexer maps index i to NullBasedArray[i -
             // 1].
-            NullBasedArray = new TSquare[4];
+            NullBasedArray = new TSquare[Game.GridSize];
         }
 
         public SquareArray Clone()
         {
             SquareArray copy = new SquareArray();
             // Copies references, so the clone shares its TSquare objects with the original.
-            System.Array.Copy(NullBasedArray, copy.NullBasedArray, 4);
+            System.Array.Copy(NullBasedArray, copy.NullBasedArray, Game.GridSize);
             return copy;
         }
 
@@ -45,7 +45,7 @@ namespace Game2048
         /// </summary>
         public static bool operator ==(SquareArray a, SquareArray b)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game.GridSize; i++)
             {
                 if (!object.ReferenceEquals(a.NullBasedArray[i], b.NullBasedArray[i])) return false;
             }
@@ -54,7 +54,7 @@ namespace Game2048
 
         public static bool operator !=(SquareArray a, SquareArray b)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game.GridSize; i++)
             {
                 if (!object.ReferenceEquals(a.NullBasedArray[i], b.NullBasedArray[i])) return true;
             }

@@ -42,8 +42,8 @@ namespace Game2048
 
         public TSquareField()
         {
-            NullBasedArray = new SquareArray[4];
-            for (int i = 0; i < 4; i++)
+            NullBasedArray = new SquareArray[Game.GridSize];
+            for (int i = 0; i < Game.GridSize; i++)
                 NullBasedArray[i] = new SquareArray();
         }
 
