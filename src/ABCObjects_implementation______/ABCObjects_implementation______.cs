@@ -12,7 +12,6 @@ namespace ABCObjects_implementation______
 
         public static void drawRect(Rectangle r)
         {
-            bool drawall = true;
             GraphABC.GraphABC.LockGraphics();
             // Clamps the origin to non-negative and the size to at least one pixel before the
             // rectangle cuts views from the bitmaps.
@@ -36,14 +35,14 @@ namespace ABCObjects_implementation______
             for (int i = 0; i < ObjectList.Count; i++)
             {
                 var obj = (ABCObjects.ObjectABC)ObjectList[i];
-                if (obj.Visible && drawall && obj.IntersectRect(r))
+                if (obj.Visible && obj.IntersectRect(r))
                     obj.Draw(obj.Left - r.Left, obj.Top - r.Top, gf);
             }
             // UI elements are drawn after all ordinary objects, so they always appear above them.
             for (int i = 0; i < UiObjectList.Count; i++)
             {
                 var obj = (ABCObjects.ObjectABC)UiObjectList[i];
-                if (obj.Visible && drawall && obj.IntersectRect(r))
+                if (obj.Visible && obj.IntersectRect(r))
                     obj.Draw(obj.Left - r.Left, obj.Top - r.Top, gf);
             }
 
