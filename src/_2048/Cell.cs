@@ -1,12 +1,11 @@
 using System.Windows.Forms;
-using Microsoft.VisualBasic.CompilerServices;
 
 namespace _2048
 {
     public class Cell : Label
     {
-        private int v;
-        private bool c;
+        private int _value;
+        private bool _combined;
         public Cell()
         {
             value = 0;
@@ -23,12 +22,12 @@ namespace _2048
         {
             get
             {
-                return v;
+                return _value;
             }
 
             set
             {
-                v = value;
+                _value = value;
             }
         }
 
@@ -41,7 +40,7 @@ namespace _2048
 
             // Every value gets its number as text first; only zero then blanks the text, so values
             // such as 2 still show their number.
-            Text = Conversions.ToString(value);
+            Text = value.ToString();
             // Zero is the empty square: no text and the same gray the constructor sets.
             if (value == 0)
             {
@@ -91,12 +90,12 @@ namespace _2048
         {
             get
             {
-                return c;
+                return _combined;
             }
 
             set
             {
-                c = value;
+                _combined = value;
             }
         }
     }
