@@ -46,7 +46,7 @@ namespace _2048
             Load += new EventHandler(Form1_Load);
             gridSize = 4;
             // With gridSize 4, 600 / 4 = 150, so each cell is 150 px square.
-            cellSize = (int)Math.Round(Math.Floor(600 / (double)gridSize));
+            cellSize = 600 / gridSize;
             // Sized gridSize + 1 on each axis, but only indices 0 to gridSize - 1 are filled and
             // used.
             board = new Cell[gridSize + 1, gridSize + 1];
@@ -196,7 +196,7 @@ namespace _2048
                         // merge on a later sweep of x.
                         if (board[col - 1, row].value == board[col, row].value && board[col, row].value != 0 && mover == false && board[col - 1, row].combined == false && board[col, row].combined == false)
                         {
-                            board[col - 1, row].value = board[col - 1, row].value *2;;
+                            board[col - 1, row].value = board[col - 1, row].value * 2;
                             board[col - 1, row].combined = true;
                             board[col, row].value = 0;
                             swap = true;
@@ -228,7 +228,7 @@ namespace _2048
                         }
                         if (board[col + 1, row].value == board[col, row].value && board[col, row].value != 0 && mover == false && board[col + 1, row].combined == false && board[col, row].combined == false)
                         {
-                            board[col + 1, row].value = board[col + 1, row].value * 2;; ;
+                            board[col + 1, row].value = board[col + 1, row].value * 2;
                             board[col + 1, row].combined = true;
                             board[col, row].value = 0;
                             swap = true;
@@ -251,8 +251,8 @@ namespace _2048
                 // Reseeds from the clock on every draw. Rnd() * gridSize is in [0, 4), so Int
                 // gives a row or column from 0 to 3.
                 VBMath.Randomize();
-                r = (int)Math.Round(Conversion.Int(VBMath.Rnd() * gridSize));
-                c = (int)Math.Round(Conversion.Int(VBMath.Rnd() * gridSize));
+                r = (int)Conversion.Int(VBMath.Rnd() * gridSize);
+                c = (int)Conversion.Int(VBMath.Rnd() * gridSize);
             } while (board[c, r].value != 0);
             board[c, r].value = 2;
             updateBoard();
@@ -344,7 +344,7 @@ namespace _2048
         {
             VBMath.Randomize();
             // Int of Rnd() * 4 gives 0 to 3, which picks one of the four moves with equal weight.
-            int move = (int)Math.Round(Conversion.Int(VBMath.Rnd() * 4));
+            int move = (int)Conversion.Int(VBMath.Rnd() * 4);
             if (move == 0)
                 moveUp();
             if(move == 1)
