@@ -43,7 +43,6 @@ namespace _2048
             if (i >= 7) i++;
             m_frontColor = (ConsoleColor)i;
             m_backColor = (ConsoleColor)i;
-            string[] tmpshape = m_shape;
             int tmpposX = posX;
             int tmpposY = posY;
             posX += 2;
