@@ -394,7 +394,7 @@ namespace WpfApplication3
         /// </summary>
         public void test()
         {
-            int eq=0,nu=0;
+            int emptyFound = 0;
 
             for (int i = 0; i < 4; i++)
             {
@@ -402,12 +402,12 @@ namespace WpfApplication3
                 {
                     if (matrix[i, j] == 0)
                     {
-                        nu = 1;
+                        emptyFound = 1;
                     }
                 }
             }
 
-            if (nu == 0)
+            if (emptyFound == 0)
             {
                 lost = 1;
                 if (bonus >= pay)
@@ -527,11 +527,7 @@ namespace WpfApplication3
             {
                 TextWriter fout = new StreamWriter("C:\\Games\\hs.txt");
 
-                string str;
-
-                str = score + " " + bonus;
-
-                fout.WriteLine(str);
+                fout.WriteLine(score + " " + bonus);
 
                 fout.Close();
             }
@@ -552,7 +548,7 @@ namespace WpfApplication3
                 // The file is closed even when a read or a parse fails.
                 using (TextReader fin = new StreamReader(@"C:\Games\hs.txt"))
                 {
-                    var line = fin.ReadLine().ToString();
+                    var line = fin.ReadLine();
 
                     string[] score = line.Split(' ');
 
