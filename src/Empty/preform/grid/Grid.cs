@@ -74,7 +74,7 @@ public partial class Grid : CanvasLayer
 	/// </summary>
 	private int _boxCount = 4;
 
-	private GirdUtil _girdUtil;
+	private GridUtil _gridUtil;
 
 	private GlobalWeaponNode _globalWeaponNode;
 
@@ -109,7 +109,7 @@ public partial class Grid : CanvasLayer
 		_globalGameData.Connect(GlobalGameData.SignalName.GameNextLevel,
 			Callable.From((int t) => { GameNextLevel(t); }));
 		_globalGameData.GameFailed = false;
-		_girdUtil = new GirdUtil(_globalWeaponNode, _globalGameData, _slideSound, _failedSound);
+		_gridUtil = new GridUtil(_globalWeaponNode, _globalGameData, _slideSound, _failedSound);
 		// Each cell's size is what remains of the panel after (count + 1) borders, split across
 		// count cells. Example: a 420-wide panel, border 5, 4 cells gives (420 - 25) / 4 = 98.75.
 		// This must run before InitBaseBox, which builds every base grid from it.
@@ -145,7 +145,7 @@ public partial class Grid : CanvasLayer
 			for (int h = 0; h < _boxCount; h++)
 			{
 				// 初始化底板
-				Panel baseGrid = _girdUtil.CreateBaseGrid(GridBoxSize);
+				Panel baseGrid = _gridUtil.CreateBaseGrid(GridBoxSize);
 				// Cell w sits after w cells and w + 1 borders, so the outer border matches the gap
 				// between cells. With a 98.75 cell, w = 2 lands at 2 * 98.75 + 3 * 5 = 212.5.
 				baseGrid.Position = new Vector2(
@@ -154,12 +154,12 @@ public partial class Grid : CanvasLayer
 				);
 				_panel.AddChild(baseGrid);
 				// 初始化格子
-				var girdBox = new GridBox(baseGrid.Position, this, $"{w}--{h}");
+				var gridBox = new GridBox(baseGrid.Position, this, $"{w}--{h}");
 				// The same box goes into row h and column w, so a move along either axis reaches
 				// it.
-				_globalWeaponNode.AddHorizontalBox(h, girdBox);
-				_globalWeaponNode.AddVerticalBox(w, girdBox);
-				AddChild(girdBox);
+				_globalWeaponNode.AddHorizontalBox(h, gridBox);
+				_globalWeaponNode.AddVerticalBox(w, gridBox);
+				AddChild(gridBox);
 			}
 		}
 	}
@@ -191,12 +191,12 @@ public partial class Grid : CanvasLayer
 				return;
 			}
 
-			_girdUtil.TouchMove(_spawnTime, _startPos, GetViewport().GetMousePosition());
+			_gridUtil.TouchMove(_spawnTime, _startPos, GetViewport().GetMousePosition());
 		}
 		else
 		{
 			// 键盘操作
-			_girdUtil.KeyBoardMove(@event);
+			_gridUtil.KeyBoardMove(@event);
 		}
 	}
 

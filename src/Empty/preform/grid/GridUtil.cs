@@ -4,7 +4,7 @@ using Godot;
 
 namespace Empty.preform.grid;
 
-public class GirdUtil
+public class GridUtil
 {
     private GlobalWeaponNode weaponNode;
     private GlobalGameData gameData;
@@ -12,7 +12,7 @@ public class GirdUtil
     private AudioStreamPlayer2D failedSound;
     private const float OffsetAngle = 30;
 
-    public GirdUtil(GlobalWeaponNode globalWeaponNode, GlobalGameData globalGameData, AudioStreamPlayer2D slideSound,
+    public GridUtil(GlobalWeaponNode globalWeaponNode, GlobalGameData globalGameData, AudioStreamPlayer2D slideSound,
         AudioStreamPlayer2D failedSound)
     {
         weaponNode = globalWeaponNode;
