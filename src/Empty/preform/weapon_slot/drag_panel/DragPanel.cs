@@ -100,16 +100,16 @@ public partial class DragPanel : TextureRect
         // Maps the slot's global position through the camera's canvas transform. The slot origin,
         // Vector2.Zero, becomes the point the item is tweened to.
         var transform = GetViewport().GetCamera2D().GetCanvasTransform();
-        var xbuas1 = Transform2D.Identity.Translated(GlobalPosition);
-        var xbuas = transform * xbuas1 * Vector2.Zero;
+        var slotTransform = Transform2D.Identity.Translated(GlobalPosition);
+        var targetPosition = transform * slotTransform * Vector2.Zero;
 
         if (_readyWeapon != null)
         {
-            MoveWeapon(xbuas);
+            MoveWeapon(targetPosition);
         }
         else if (_readySkill != null)
         {
-            MoveSkill(xbuas);
+            MoveSkill(targetPosition);
         }
     }
 
