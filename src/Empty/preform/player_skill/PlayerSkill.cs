@@ -29,7 +29,7 @@ public partial class PlayerSkill : CanvasLayer
             {
                 GD.Print("技能使用成功,继续游戏");
                 // Purchase path saves level data before advancing; skipping does not.
-                _weaponNode.SaveLeveData();
+                _weaponNode.SaveLevelData();
                 _gameData.SetGameLevel(_gameData.GetGameLevel() + 1);
                 _gameData.SetGaming(true);
                 // The panel frees itself once a card is bought, ending the shop for this level.

@@ -22,11 +22,11 @@ public partial class SlingshotBullet : BaseBullet
             // 附加减益效果
             Weapon.ApplyDeBuff(enemy);
             // 造成额外伤害
-            var bultDamage = Weapon.GetDamage();
+            var bulletDamage = Weapon.GetDamage();
             // Summoned enemies take ten times the weapon damage, e.g. a base of 5 becomes 50; the
             // debuff is applied before this hit.
-            bultDamage.Item1 *= 10;
-            enemy.Hit(bultDamage);
+            bulletDamage.Item1 *= 10;
+            enemy.Hit(bulletDamage);
         }
         else
         {

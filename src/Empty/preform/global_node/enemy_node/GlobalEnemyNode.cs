@@ -20,7 +20,7 @@ public partial class GlobalEnemyNode : Node2D
 
 	private List<BaseEnemy> _enemies = [];
 	private PackedScene _winPageScene = GD.Load<PackedScene>("res://preform/ui/next_level/NextLevel.tscn");
-	private PackedScene _blockSceen = GD.Load<PackedScene>("res://preform/effect/block/EffectBlock.tscn");
+	private PackedScene _blockScene = GD.Load<PackedScene>("res://preform/effect/block/EffectBlock.tscn");
 
 	private PackedScene _damageText = GD.Load<PackedScene>("res://preform/hit_text/HitText.tscn");
 	private ShaderMaterial _material = new ShaderMaterial
@@ -160,7 +160,7 @@ public partial class GlobalEnemyNode : Node2D
 				tween.TweenCallback(Callable.From(() =>
 				{
 					if (!GodotObject.IsInstanceValid(enemy)) return;
-					var block = _blockSceen.Instantiate<EffectBlock>();
+					var block = _blockScene.Instantiate<EffectBlock>();
 					block.GlobalPosition = enemy.GlobalPosition;
 					AddChild(block);
 					enemy.QueueFree();

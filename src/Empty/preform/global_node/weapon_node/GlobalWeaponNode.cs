@@ -346,7 +346,7 @@ public partial class GlobalWeaponNode : CanvasLayer
     /// Weapons, grid, the all-weapons flag and map contents are collected into one SceneData before
     /// it is handed to the game data for saving.
     /// </summary>
-    public void SaveLeveData()
+    public void SaveLevelData()
     {
         var sceneData = new SceneData();
         sceneData.CurrentWeapon = GetCurrentWeapon();

@@ -8,7 +8,7 @@ namespace Empty.preform.prop.vortex;
 public partial class SwirlingVortex : Area2D
 {
     // 属性
-    private List<BaseEnemy> _enemys = [];
+    private List<BaseEnemy> _enemies = [];
     /// <summary>
     /// Damage dealt to each enemy inside the area on every tick.
     /// </summary>
@@ -25,7 +25,7 @@ public partial class SwirlingVortex : Area2D
         if (Time.GetTicksMsec() - _lastAttackTime > _attackInterval * 1000)
         {
             // Iterates a copy so the list can change during a tick without breaking the loop.
-            foreach (var e in _enemys.ToList())
+            foreach (var e in _enemies.ToList())
             {
             }
             _lastAttackTime = Time.GetTicksMsec();

@@ -31,7 +31,7 @@ namespace Empty.preform.ui.next_level
             
             // Save the weapon level data before the clear signal is sent at the end of this
             // method.
-            _globalWeaponNode.SaveLeveData();
+            _globalWeaponNode.SaveLevelData();
             
             // Coin totals and weapon unlocks go into user data before the single save that
             // follows.
