@@ -418,8 +418,7 @@ public partial class GlobalGameData : CanvasLayer
             return null;
         }
 
-        var data = ResourceLoader.Load<SceneData>("user://game_data.tres", null, ResourceLoader.CacheMode.Ignore);
-        return data;
+        return ResourceLoader.Load<SceneData>("user://game_data.tres", null, ResourceLoader.CacheMode.Ignore);
     }
 
     public void ClearGameData()
